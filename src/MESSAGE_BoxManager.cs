@@ -17,6 +17,7 @@ public class MESSAGE_BoxManager : MonoBehaviour
     private Text promptText;
     private bool isShowingMessage;
     private System.Action onDismissCallback;
+    private int shownFrame = -1;
 
     /// <summary>
     /// Runs before the first scene loads, so the sceneLoaded hook also catches the first scene.
@@ -74,6 +75,7 @@ public class MESSAGE_BoxManager : MonoBehaviour
         instance.messageText.text = message;
         instance.messagePanel.SetActive(true);
         instance.isShowingMessage = true;
+        instance.shownFrame = Time.frameCount;
         instance.onDismissCallback = onDismiss;
         instance.promptPanel.SetActive(false);
     }
@@ -107,6 +109,9 @@ public class MESSAGE_BoxManager : MonoBehaviour
 
     private void Update()
     {
+        // The press that has just opened the message does not dismiss it.
+        if (shownFrame == Time.frameCount) return;
+
         // When a message is showing, E dismisses it
         if (isShowingMessage)
         {

@@ -13,6 +13,7 @@ public class MESSAGE_InteractionTrigger : MonoBehaviour
     private bool playerInRange;
     private bool hasTriggered;
     private bool messageShowing;
+    private int dismissedFrame = -1;
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
@@ -43,6 +44,8 @@ public class MESSAGE_InteractionTrigger : MonoBehaviour
         if (!playerInRange) return;
         // While the message is showing, the E press belongs to the box manager's dismissal.
         if (messageShowing) return; // MESSAGE_BoxManager handles E dismissal
+        // The press that has just dismissed the message does not open it again.
+        if (dismissedFrame == Time.frameCount) return;
 
         // E key triggers the message
         if (Keyboard.current == null) return;
@@ -58,6 +61,7 @@ public class MESSAGE_InteractionTrigger : MonoBehaviour
     private void OnDismissed()
     {
         messageShowing = false;
+        dismissedFrame = Time.frameCount;
 
         if (playerInRange)
         {

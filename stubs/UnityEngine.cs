@@ -32,6 +32,11 @@ namespace UnityEngine
             }
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Component
+        {
+            return GameObject.all.Where(go => go.activeInHierarchy).SelectMany(go => go.components).OfType<T>().ToArray();
+        }
+
         /// <summary>
         /// Keeps a root object, and so its children, when the next scene loads.
         /// </summary>

@@ -26,6 +26,15 @@ public static class Level
         door.AddComponent<OneTileDoor>();
         door.AddComponent<Animator>();
         door.AddComponent<Rigidbody2D>();
+
+        Make("Sign", "Untagged", new Vector3(2f, 0f, 0f)).AddComponent<MESSAGE_InteractionTrigger>().message =
+            "The door ahead opens for those who wear the right mask.";
+        MESSAGE_InteractionTrigger note = Make("Note", "Untagged", new Vector3(3f, 0f, 0f)).AddComponent<MESSAGE_InteractionTrigger>();
+        note.message = "A torn note: the enemy beyond the door sleeps until it opens.";
+        note.showOnce = true;
+        Make("Zone", "Untagged", new Vector3(4f, 0f, 0f)).AddComponent<MESSAGE_ProximityTrigger>().message =
+            "A cold draft blows from the door.";
+        Make("Crate", "Untagged", new Vector3(1f, 0f, 0f)).AddComponent<Collider2D>();
     }
 
     private static GameObject Make(string name, string tag, Vector3 position)
