@@ -273,10 +273,10 @@ namespace UnityEngine
 
     public record struct Color(float r, float g, float b, float a);
 
-    public enum RuntimeInitializeLoadType { AfterSceneLoad, BeforeSceneLoad }
+    public enum RuntimeInitializeLoadType { BeforeSceneLoad }
     public enum RenderMode { ScreenSpaceOverlay }
     public enum TextAnchor { MiddleCenter }
-    public enum FontStyle { Normal, Bold, Italic }
+    public enum FontStyle { Bold, Italic }
     public enum HorizontalWrapMode { Wrap }
     public enum VerticalWrapMode { Truncate }
 
