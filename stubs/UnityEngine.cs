@@ -12,7 +12,6 @@ namespace UnityEngine
     public class Object
     {
         public string name;
-        internal bool destroyed;
 
         /// <summary>
         /// Destroys a GameObject with its children at once, calling OnDestroy on their components.
@@ -26,7 +25,6 @@ namespace UnityEngine
             GameObject.all.Remove(go);
             foreach (var c in go.components)
             {
-                c.destroyed = true;
                 MonoBehaviour.behaviours.Remove(c as MonoBehaviour);
                 Host.Call(c, "OnDestroy");
             }
@@ -53,6 +51,7 @@ namespace UnityEngine
         internal readonly List<GameObject> children = new List<GameObject>();
         internal GameObject parentObject;
         internal bool keptOnLoad;
+        internal bool destroyed;
 
         public string tag = "Untagged";
         public bool activeSelf { get; private set; } = true;
@@ -235,13 +234,13 @@ namespace UnityEngine
             Keyboard.current.eKey.wasPressedThisFrame = pressE;
             foreach (var b in MonoBehaviour.behaviours.ToArray())
             {
-                if (b.started || b.destroyed || !b.gameObject.activeInHierarchy) continue;
+                if (b.started || !b.gameObject.activeInHierarchy) continue;
                 b.started = true;
                 Call(b, "Start");
             }
             foreach (var b in MonoBehaviour.behaviours.ToArray())
             {
-                if (b.started && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, "Update");
+                if (b.started && b.gameObject.activeInHierarchy) Call(b, "Update");
             }
             Keyboard.current.eKey.wasPressedThisFrame = false;
         }
