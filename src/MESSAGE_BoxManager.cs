@@ -18,6 +18,7 @@ public class MESSAGE_BoxManager : MonoBehaviour
     private bool isShowingMessage;
     private System.Action onDismissCallback;
     private int shownFrame = -1;
+    private int dismissedFrame = -1;
 
     /// <summary>
     /// Runs before the first scene loads, so the sceneLoaded hook also catches the first scene.
@@ -63,6 +64,11 @@ public class MESSAGE_BoxManager : MonoBehaviour
     /// False whenever no instance exists, for example in the main menu.
     /// </summary>
     public static bool IsShowingMessage => instance != null && instance.isShowingMessage;
+
+    /// <summary>
+    /// True in the frame in which E dismissed a message, so that the same press opens no other.
+    /// </summary>
+    public static bool DismissedThisFrame => instance != null && instance.dismissedFrame == Time.frameCount;
 
     /// <summary>
     /// Like every static call here, this does nothing without an instance. It replaces any message
@@ -121,6 +127,7 @@ public class MESSAGE_BoxManager : MonoBehaviour
                 // shows, such as the prompt re-shown by a trigger's OnDismissed, is therefore not
                 // wiped by Hide.
                 var callback = onDismissCallback;
+                dismissedFrame = Time.frameCount;
                 Hide();
                 callback?.Invoke();
             }

@@ -13,7 +13,6 @@ public class MESSAGE_InteractionTrigger : MonoBehaviour
     private bool playerInRange;
     private bool hasTriggered;
     private bool messageShowing;
-    private int dismissedFrame = -1;
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
@@ -42,10 +41,10 @@ public class MESSAGE_InteractionTrigger : MonoBehaviour
     private void Update()
     {
         if (!playerInRange) return;
-        // While the message is showing, the E press belongs to the box manager's dismissal.
-        if (messageShowing) return; // MESSAGE_BoxManager handles E dismissal
-        // The press that has just dismissed the message does not open it again.
-        if (dismissedFrame == Time.frameCount) return;
+        // While any message is showing, the E press belongs to the box manager's dismissal.
+        if (MESSAGE_BoxManager.IsShowingMessage) return; // MESSAGE_BoxManager handles E dismissal
+        // The press that has just dismissed a message does not open this one.
+        if (MESSAGE_BoxManager.DismissedThisFrame) return;
 
         // E key triggers the message
         if (Keyboard.current == null) return;
@@ -61,7 +60,6 @@ public class MESSAGE_InteractionTrigger : MonoBehaviour
     private void OnDismissed()
     {
         messageShowing = false;
-        dismissedFrame = Time.frameCount;
 
         if (playerInRange)
         {

@@ -49,9 +49,10 @@ public class OneTileDoor : MonoBehaviour
 
     private void ActivateEnemy()
     {
-        // Matches the exact object name "Enemy1". If no active object has that name, Find returns
-        // null and the next line throws.
+        // Matches the exact object name "Enemy1". If no active object has that name, there is no
+        // enemy to wake.
         GameObject enemy = GameObject.Find("Enemy1");
+        if (enemy == null) return;
         enemy.GetComponent<EnemyScript>().shouldMove = true;
     }
 }

@@ -113,6 +113,11 @@ public class OverlayTests
             Host.RunFrame(true);
             Assert.False(Shown("MessagePanel"));
             Assert.True(Shown("PromptPanel"));
+
+            // The press that dismisses another trigger's message does not open the sign's.
+            Touch(true, "Zone");
+            Host.RunFrame(true);
+            Assert.False(Shown("MessagePanel"));
         }
     }
 }

@@ -54,6 +54,10 @@ public class PlayerAndDoorTests
         door.FinishedDoorOpening("finished");
         Assert.True(animator.GetBool("finishedOpenning"));
         Assert.False(Find<Rigidbody2D>("Door").simulated);
+
+        enemy.gameObject.SetActive(false);
+        door.OpenDoor(true);
+        Assert.True(animator.GetBool("isOpen"));
     }
 
     [Fact]
