@@ -124,8 +124,6 @@ namespace UnityEngine
         public Vector3 position;
         public Vector3 localScale = new Vector3(1f, 1f, 1f);
 
-        public Transform parent => gameObject.parentObject?.transform;
-
         public void SetParent(Transform parent, bool worldPositionStays = true)
         {
             gameObject.parentObject?.children.Remove(gameObject);
