@@ -42,7 +42,7 @@ public class MESSAGE_InteractionTrigger : MonoBehaviour
     {
         if (!playerInRange) return;
         // While any message is showing, the E press belongs to the box manager's dismissal.
-        if (MESSAGE_BoxManager.IsShowingMessage) return; // MESSAGE_BoxManager handles E dismissal
+        if (MESSAGE_BoxManager.IsShowingMessage) return;
         // The press that has just dismissed a message does not open this one.
         if (MESSAGE_BoxManager.DismissedThisFrame) return;
 
