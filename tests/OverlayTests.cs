@@ -4,8 +4,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The message overlay's jobs, on the first level loaded after the main menu, with the triggers
-/// touched and E pressed as the example does it.
+/// What the message overlay does, on the first level loaded after the main menu, with the
+/// triggers touched and E pressed as the example does it.
 /// </summary>
 public class OverlayTests
 {

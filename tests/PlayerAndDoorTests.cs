@@ -6,7 +6,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The door's and the player's jobs, on a level built as its scene would hold it, after Start.
+/// What the door and the player do, on a level built as its scene would hold it, after Start.
 /// </summary>
 public class PlayerAndDoorTests
 {
